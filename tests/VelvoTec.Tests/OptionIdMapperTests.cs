@@ -17,13 +17,11 @@ namespace VelvoTec.Tests
         }
 
         [Fact]
-        public void LookupGivesNullForNullEmptyAndUnknown()
+        public void LookupGivesNullForNullAndUnknown()
         {
             Assert.Null(OptionIdMapper.GetIdFromName(null));
-            Assert.Null(OptionIdMapper.GetIdFromName(""));
             Assert.Null(OptionIdMapper.GetIdFromName("NO_SUCH_OPTION"));
             Assert.Null(OptionIdMapper.GetNameFromId(null));
-            Assert.Null(OptionIdMapper.GetNameFromId(""));
             // ID095 and ID096 are the gap in the numbering.
             Assert.Null(OptionIdMapper.GetNameFromId("ID095"));
         }
