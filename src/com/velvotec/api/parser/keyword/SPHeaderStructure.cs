@@ -208,6 +208,7 @@ namespace com.velvotec.api.parser.keyword
                 tempRexList.addStructTemporaryRegex("modifies +sql +data$", KN.SPHEADERSTRUCT);
                 tempRexList.addStructTemporaryRegex("deterministic$", KN.SPHEADERSTRUCT);
                 tempRexList.addStructTemporaryRegex("not +deterministic$", KN.SPHEADERSTRUCT);
+                tempRexList.addStructTemporaryRegex("return$", KN.RETURN);
             }
 
             protected internal override void checkSPHeaderStructure()

@@ -163,9 +163,9 @@ namespace com.velvotec.api.parser.keyword
                     // A CASE opener records the keyword that closed it.
                     tStack.key.setEndToken(token);
                 }
-                // Popping after a match means a stray end keyword could remove the seed token and
-                // leave the stack empty.
-                getStructStack().RemoveAt(getStructStack().Count-1);
+                // The seed token is never popped, so a stray end keyword leaves the stack non-empty.
+                if (getStructStack().Count > 1)
+                    getStructStack().RemoveAt(getStructStack().Count-1);
                 
                 return true;
             }
