@@ -56,47 +56,47 @@ namespace com.velvotec.api.parser.keyword
 			switch (saveCurrentDB.innerEnumValue)
 			{
 
-				case com.velvotec.api.enums.DB.InnerEnum.DB2:
-					parser = new SPSFlowControl.DB2();
+				case DB.InnerEnum.DB2:
+					parser = new DB2();
 					break;
 
-				case com.velvotec.api.enums.DB.InnerEnum.HSQLDB:
-					parser = new SPSFlowControl.HyperSQL();
+				case DB.InnerEnum.HSQLDB:
+					parser = new HyperSQL();
 					break;
 
-				case com.velvotec.api.enums.DB.InnerEnum.INFORMIX:
-					parser = new SPSFlowControl.Informix();
+				case DB.InnerEnum.INFORMIX:
+					parser = new Informix();
 					break;
 
-				case com.velvotec.api.enums.DB.InnerEnum.MYSQL:
-				case com.velvotec.api.enums.DB.InnerEnum.MARIADB:
-				case com.velvotec.api.enums.DB.InnerEnum.AURORA:
-				case com.velvotec.api.enums.DB.InnerEnum.BIGQUERY:
-					parser = new SPSFlowControl.MySQL();
+				case DB.InnerEnum.MYSQL:
+				case DB.InnerEnum.MARIADB:
+				case DB.InnerEnum.AURORA:
+				case DB.InnerEnum.BIGQUERY:
+					parser = new MySQL();
 					break;
 
-				case com.velvotec.api.enums.DB.InnerEnum.POSTGRESQL:
-					parser = new SPSFlowControl.PostgreSQL();
+				case DB.InnerEnum.POSTGRESQL:
+					parser = new PostgreSQL();
 					break;
 
-				case com.velvotec.api.enums.DB.InnerEnum.ORACLE:
-				case com.velvotec.api.enums.DB.InnerEnum.SAPHANA:
-					parser = new SPSFlowControl.Oracle();
+				case DB.InnerEnum.ORACLE:
+				case DB.InnerEnum.SAPHANA:
+					parser = new Oracle();
 					break;
 
-				case com.velvotec.api.enums.DB.InnerEnum.SNOWFLAKE:
-				case com.velvotec.api.enums.DB.InnerEnum.SQLSERVER:
-				case com.velvotec.api.enums.DB.InnerEnum.AZURE:
-					parser = new SPSFlowControl.SQLServer();
+				case DB.InnerEnum.SNOWFLAKE:
+				case DB.InnerEnum.SQLSERVER:
+				case DB.InnerEnum.AZURE:
+					parser = new SQLServer();
 					break;
 
-				case com.velvotec.api.enums.DB.InnerEnum.TERADATA:
-				case com.velvotec.api.enums.DB.InnerEnum.DUCKDB:
-					parser = new SPSFlowControl.Teradata();
+				case DB.InnerEnum.TERADATA:
+				case DB.InnerEnum.DUCKDB:
+					parser = new Teradata();
 					break;
 
 				default:
-					parser = new SPSFlowControl.AnySQL();
+					parser = new AnySQL();
 					break;
 
 			} // switch end
