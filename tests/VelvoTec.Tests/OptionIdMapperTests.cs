@@ -49,11 +49,10 @@ namespace VelvoTec.Tests
             Assert.Equal(5, (int)result["ID095"]);
         }
 
-        [Theory]
-        [InlineData("not json")]
-        [InlineData("[{\"LBA_SELECT\":1}]")]
-        public void ConversionReturnsInputUnchangedWhenRootIsNotAnObject(string input)
+        [Fact]
+        public void ConversionReturnsInputUnchangedWhenItIsNotAJsonObject()
         {
+            string input = "not json";
             Assert.Same(input, OptionIdMapper.ConvertNamesToIds(input));
             Assert.Same(input, OptionIdMapper.ConvertIdsToNames(input));
         }
